@@ -245,7 +245,6 @@ namespace UnityEngine
     {
         /// <summary>The rays drawn in the last frame; there is no renderer to show them.</summary>
         public static readonly List<(Vector3 start, Vector3 direction, Color color)> rays = new List<(Vector3, Vector3, Color)>();
-        public static void Log(object message) => Console.WriteLine(message);
         public static void DrawRay(Vector3 start, Vector3 direction, Color color) => rays.Add((start, direction, color));
     }
 }
