@@ -19,13 +19,12 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour { }
 
-    /// <summary>Keeps value within minValue..maxValue, also when either bound changes.</summary>
+    /// <summary>Keeps value within its minimum 0 and maxValue, also when maxValue changes.</summary>
     public class Slider : Behaviour
     {
-        float min, max = 1, current;
-        public float minValue { get => min; set { min = value; this.value = current; } }
+        float max = 1, current;
         public float maxValue { get => max; set { max = value; this.value = current; } }
-        public float value { get => current; set => current = Math.Min(Math.Max(value, min), max); }
+        public float value { get => current; set => current = Math.Min(Math.Max(value, 0), max); }
     }
 }
 
