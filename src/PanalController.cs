@@ -32,7 +32,7 @@ public class PanalController : MonoBehaviour
     {
 
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Next.SetActive(true);
         // Current stays active for 0.1 s after Next appears, so there is no frame with neither
         // panel shown.
@@ -45,7 +45,7 @@ public class PanalController : MonoBehaviour
     public void OnClickBack()
     {
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Back.SetActive(true);
         Invoke("DisableCurrent", 0.1f);
     }

@@ -65,6 +65,8 @@ public class GameTests
     public void MenuOpensPanelsAndLinksOut()
     {
         Host.Start();
+        Do("wait 0.3", "click MainUtill OnClickExit", "click ExitPanel OnClickBack", "wait 0.05");
+        Assert.InRange(Get<Image>("BlackScreen").color.a, 0.1f, 0.9f);
         Do("click MainUtill OnBtnClickSound", "click MainPanel OnClickExit", "click MainUtill OnClickMoreGames",
             "click MainUtill OnClickRatesUs", "click MainUtill OnClickSetting", "click MainPanel OnClickNext", "wait 0.05");
         Assert.True(Shown("SettingPanel") && Shown("VehiclePanel") && Shown("MainPanel"));
