@@ -38,7 +38,7 @@ public class VehicalSelection : MonoBehaviour
     /// <summary>
     /// Last ownership key built, e.g. "V3L" when BusNumber is 3.
     /// </summary>
-    string ss = string.Empty;
+    string ownershipKey = string.Empty;
 
     public GameObject[] Busues;
 
@@ -112,7 +112,7 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
+            ownershipKey = "V" + BusNumber + "L";
             priceTxt.text = VehicalPrices[BusNumber].ToString();
 
         }
@@ -121,8 +121,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -143,8 +143,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -167,8 +167,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -188,8 +188,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -220,10 +220,10 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
+            ownershipKey = "V" + BusNumber + "L";
             // A key that was never written reads as 0, so any vehicle not yet bought shows the
             // lock and the unlock button.
-            if (PlayerPrefs.GetInt(ss) == 0)
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -243,8 +243,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -264,8 +264,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -286,8 +286,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -309,8 +309,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            ownershipKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(ownershipKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
