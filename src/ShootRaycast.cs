@@ -22,7 +22,7 @@ public class ShootRaycast : MonoBehaviour
     public LineRenderer laserLine;
     private float nextFire;
 
-    WaitForSeconds shotDueation = new WaitForSeconds(1f);
+    WaitForSeconds shotDuration = new WaitForSeconds(1f);
     Vector3 helperVector;
 
     void Start()
@@ -80,7 +80,7 @@ public class ShootRaycast : MonoBehaviour
     IEnumerator ShotEffect()
     {
 
-        yield return shotDueation;
+        yield return shotDuration;
 
     }
 }
