@@ -27,7 +27,7 @@ public class AIHit : MonoBehaviour
     public void AddFore(float Force)
     {
         print("SAD");
-        transform.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+        transform.GetComponent<NavMeshAgent>().enabled = false;
         rb.AddForce(Vector3.up * Force);
        
         
