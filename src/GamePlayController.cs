@@ -215,7 +215,7 @@ public class GamePlayController : MonoBehaviour
             }
         }
         
-        else if ((CurrentMission == 1))
+        else if (CurrentMission == 1)
         {
             
             // Mission 1 ends on the tutorial counter reaching 8, not on the score slider.
